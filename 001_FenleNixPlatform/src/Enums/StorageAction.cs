@@ -1,0 +1,13 @@
+namespace FenleNix.Platform.Enums
+{
+    /// <summary>
+    /// Numbered from zero in declared order.
+    /// </summary>
+    public enum StorageAction
+    {
+        ViewedStorages,
+        AddedStorageLocation,
+        ModifiedStorageLocation,
+        DeleteStorageLocation
+    }
+}

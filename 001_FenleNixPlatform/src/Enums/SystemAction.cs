@@ -1,0 +1,7 @@
+namespace FenleNix.Platform.Enums
+{
+    public enum SystemAction
+    {
+        ViewedOptions
+    }
+}

@@ -1,0 +1,10 @@
+namespace FenleNix.Platform.Models.SignalR
+{
+    /// <summary>
+    /// This model is used with the SignalR functionality of Filer.  This class is relayed to all connected clients to relay changes
+    /// so they can be immediate shown in the client without refreshing.
+    /// </summary>
+    public class ConversationNotification
+    {
+    }
+}
