@@ -518,10 +518,11 @@ namespace FenleNix.Platform
             {
                 stdReusable.HCWith1DayTimeout.DefaultRequestHeaders.Add("TopRowIsHeader", "0");
             }
+            stdReusable.HCWith1DayTimeout.DefaultRequestHeaders.Add("LockerID", LockerID.ToString());
 
             Uri FXServerURL = new Uri(string.Format("{0}/api/folder/ImportFolders", SrvInfo.ServerURLLocation));
             var request = new HttpRequestMessage(HttpMethod.Post, FXServerURL);
-            request.Content = content;
+            request.Content = pContent;
 
             using (var response = await stdReusable.HCWith1DayTimeout.SendAsync(request))
             {

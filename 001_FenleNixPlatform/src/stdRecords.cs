@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.IO;
 using FenleNix.Platform.Models;
+using static FenleNix.Platform.stdReusable;
 using FenleNix.Platform.Models.Record;
 using FenleNix.Platform.Models.FlowProc;
 using FenleNix.Platform.Enums;

@@ -1,14 +1,7 @@
 using FenleNix.Platform.Models;
 using FenleNix.Platform.Models.Common;
-using FenleNix.Platform.Models.DocumentLocking;
-using FenleNix.Platform.Models.DocumentType;
-using FenleNix.Platform.Models.FieldTypes;
-using FenleNix.Platform.Models.Favorites;
-using FenleNix.Platform.Models.Folders;
 using FenleNix.Platform.Models.GlobalSearch;
-using FenleNix.Platform.Models.Helpers;
 using FenleNix.Platform.Models.Reports;
-using FenleNix.Platform.Models.TroubleReport;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;

@@ -1,19 +1,8 @@
 #region "Using"
     using FenleNix.Platform.Models;
-    using FenleNix.Platform.Models.AccessPermissions;
     using FenleNix.Platform.Models.Common;
-    using FenleNix.Platform.Models.DocumentLocking;
-    using FenleNix.Platform.Models.DocumentType;
-    using FenleNix.Platform.Models.FieldTypes;
-    using FenleNix.Platform.Models.Folders;
-    using FenleNix.Platform.Models.Helpers;
     using FenleNix.Platform.Models.Reports;
-    using FenleNix.Platform.Models.Security;
     using FenleNix.Platform.Models.Settings;
-    using FenleNix.Platform.Models.TroubleReport;
-    using FenleNix.Platform.Models.SecGroup;
-    using FenleNix.Platform.Models.SecPolicy;
-    using FenleNix.Platform.Models.SecUser;
     using Newtonsoft.Json;
     using System;
     using System.Linq;

@@ -1,19 +1,12 @@
 using FenleNix.Platform.Models.Common;
 using FenleNix.Platform.Models;
 using System.Collections.Generic;
-using FenleNix.Platform.Models.DocumentType;
-using FenleNix.Platform.Models.FieldTypes;
-using FenleNix.Platform.Models.DocumentLocking;
-using FenleNix.Platform.Models.TroubleReport;
 using FenleNix.Platform.Models.Reports;
-using FenleNix.Platform.Models.Folders;
 using System;
 using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using System.Net.Http;
-using FenleNix.Platform.Models.Versions;
 using Newtonsoft.Json;
-using FenleNix.Platform.Models.Helpers;
 
 namespace FenleNix.Platform
 {

@@ -1,4 +1,5 @@
 using FenleNix.Platform.Models;
+using static FenleNix.Platform.stdReusable;
 using FenleNix.Platform.Models.Common;
 using System;
 using System.Collections.Generic;
@@ -141,7 +142,7 @@ namespace FenleNix.Platform
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
             //Setup our request type.
-            var request = new HttpRequestMessage(HttpMethod.Put, FXServerURL);
+            var request = new HttpRequestMessage(HttpMethod.Delete, FXServerURL);
             request.Content = content;
 
             using (var response = await standardHC.SendAsync(request))

@@ -1,4 +1,5 @@
 using FenleNix.Platform.Models;
+using static FenleNix.Platform.stdReusable;
 using FenleNix.Platform.Models.Common;
 using FenleNix.Platform.Models.Templates;
 using System;
