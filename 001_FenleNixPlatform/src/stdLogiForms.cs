@@ -13,6 +13,11 @@ namespace FenleNix.Platform
     public class stdLogiForms : stdTempleClass
     {
         /// <summary>
+        /// Base address of the hosted forms service's API; a run or test may point it elsewhere.
+        /// </summary>
+        public static string LogiFormsApiURL = "https://forms.logiforms.com/api";
+
+        /// <summary>
         /// Any exception is swallowed and yields an empty string, so callers can't tell a failure
         /// from an empty record.
         /// </summary>
@@ -32,7 +37,7 @@ namespace FenleNix.Platform
 
                 // includeBase64=true asks for file data in the record, so the response may be
                 // large.
-                var FXServerURL = new Uri(string.Format("https://forms.logiforms.com/api/1.0/form/{0}/data/{1}?includeBase64=true", FormID, RecordID));
+                var FXServerURL = new Uri(string.Format("{0}/1.0/form/{1}/data/{2}?includeBase64=true", LogiFormsApiURL, FormID, RecordID));
                 var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, FXServerURL);
 
                 using (var response = await stdReusable.standardHC.SendAsync(request))
