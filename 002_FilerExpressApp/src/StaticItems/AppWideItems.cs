@@ -5,8 +5,6 @@ using Filer.ExpressApp.Views;
 using Newtonsoft.Json;
 using FenleNix.Platform.Models;
 using FenleNix.Platform.Models.Common;
-using Filer.ExpressApp.Models;
-using FenleNix.Platform.Models.Common.ParamsModels;
 using Filer.ExpressApp.Common;
 
 using Xamarin.Forms;

@@ -1,10 +1,8 @@
-using Filer.ExpressApp.Helpers;
 using Filer.ExpressApp.StaticItems;
 using FenleNix.Platform.Models;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
-using Filer.ExpressApp.Views.XAML.v1;
 
 namespace Filer.ExpressApp.ViewModels
 {

@@ -45,6 +45,8 @@ namespace Filer.ExpressApp.Views
 
         public void LoadRecordInfo(RecordModel RecordMdl)
         {
+            this.RecordMdl = RecordMdl;
+
             //set the name label
             lblDocName.Text = string.Format("Document: {0}", RecordMdl.Name);
 

@@ -122,7 +122,7 @@ namespace Filer.ExpressApp.Views
 				// stale.
 				DocumentCollection.Clear();
 
-				var recordCollection = await new stdRecords().GetDocuments(AppWideItems.GetAuthMdl(), FolderMdl.LockerID, FolderMdl.FolderID, txtDocumentSearch.Text.Trim(), stdRecords.SortRecordOn.DateCreated , stdRecords.ShowDeletedDocuments.No );
+				var recordCollection = await new stdRecords().GetDocuments(AppWideItems.GetAuthMdl(), FolderMdl.LockerID, FolderMdl.FolderID, txtDocumentSearch.Text.Trim(), stdRecords.SortRecordOn.CratedOn_Ascending, stdRecords.ShowDeletedDocuments.NotDeleted, 0, 0);
 
 				foreach (var recordMd in recordCollection)
 				{
@@ -182,7 +182,7 @@ namespace Filer.ExpressApp.Views
 
 		private bool HasContentPagedInitialized { get; set; }
 
-		public Express.Platform.Models.FolderModel FolderMdl { get; set; }
+		public FenleNix.Platform.Models.FolderModel FolderMdl { get; set; }
 
 		private async void ImageBtnRecordITapped(object sender, EventArgs e)
 		{
@@ -230,7 +230,7 @@ namespace Filer.ExpressApp.Views
 			}
 		}
 
-		public async void SaveRecordAndAttemptToOpen(Express.Platform.Models.RecordModel RecordMdl)
+		public async void SaveRecordAndAttemptToOpen(FenleNix.Platform.Models.RecordModel RecordMdl)
 		{
 			try
 			{
@@ -246,7 +246,7 @@ namespace Filer.ExpressApp.Views
 				// "a..pdf".
 				string DocumentNameToSaveAs = string.Format("{0}.{1}", RecordMdl.Name, RecordMdl.DocExtension.Replace(".", "").Trim());
 
-				Express.Platform.Models.Common.FXServerConnMdl FXSrvConnMdl = Filer.ExpressApp.StaticItems.AppWideItems.GetAuthMdl();
+				FenleNix.Platform.Models.Common.FXServerConnMdl FXSrvConnMdl = Filer.ExpressApp.StaticItems.AppWideItems.GetAuthMdl();
 				int DocumentLockerID = RecordMdl.LockerID;
 				int DocumentID = RecordMdl.DocumentID;
 				Action<long, long> UploadProgress = (sent, total) =>
@@ -264,13 +264,13 @@ namespace Filer.ExpressApp.Views
 					}
 				};
 
-				var RecordStream = await stdRecords.GetDocumentFileWithProgress(FXSrvConnMdl, DocumentLockerID, DocumentID, UploadProgress);
+				var RecordStream = await stdRecords.GetDocumentFileWithProgress(FXSrvConnMdl, DocumentLockerID, DocumentID, UploadProgress, System.Threading.CancellationToken.None);
 				// An empty or unreadable stream counts as a failed download and is reported
 				// through the alert below.
 				bool IsRecordLoadSuccessful = (RecordStream != null && RecordStream.CanRead && RecordStream.Length >0);
 				if (IsRecordLoadSuccessful == true)
 				{
-					DependencyService.Get<Common.InterfaceForDeviceAccess>().SaveStreamToDeviceStorage(RecordStream, RecordMdl, useReflectionToOpenTheDocument: true);
+					DependencyService.Get<Common.InterfaceForDeviceAccess>().SaveStreamToDeviceStorage(RecordStream, RecordMdl, DoOpenAfterSaved: true);
 				}
 				else
 				{

@@ -17,6 +17,8 @@ using FenleNix.Platform.Models;
 using Java.IO;
 using File = Java.IO.File;
 
+[assembly: Xamarin.Forms.Dependency(typeof(FenleNixApp.Droid.Deps.InterfaceForDeviceAccess))]
+
 namespace FenleNixApp.Droid.Deps
 {
     public class InterfaceForDeviceAccess : Filer.ExpressApp.Common.InterfaceForDeviceAccess

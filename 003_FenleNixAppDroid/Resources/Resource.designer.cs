@@ -1,0 +1,12 @@
+// The ids of the resources the code uses, as Android's resource build would write them.
+namespace FenleNixApp.Droid
+{
+    public partial class Resource
+    {
+        public partial class Layout
+        {
+            public const int Tabbar = 0x7f0b0001;
+            public const int Toolbar = 0x7f0b0002;
+        }
+    }
+}
