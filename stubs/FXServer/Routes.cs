@@ -256,7 +256,11 @@ namespace FXServer
             On("GET", "document/GetCheckedOutDocuments", rq => Arr(CheckedOut(rq).Select(d => DocOut(d, rq))));
             On("GET", "document/GetCountOfCheckedOutDocuments", rq => CheckedOut(rq).Count());
             On("GET", "document/GetDocumentTraceItems", rq => Arr(All("FlowTrace").Where(t => (int?)t["DocumentID"] == rq.I("DocumentID"))));
-            On("GET", "download/", rq => Data(Document(rq.I("LockerID"), rq.I("DocumentID"))));
+            On("GET", "download/", rq =>
+            {
+                var d = Document(rq.I("LockerID"), rq.I("DocumentID"));
+                return d["Data"] != null ? Data(d) : throw new Bad($"The file of document {d["DocumentID"]} is missing from storage.");
+            });
             On("GET", "download/DownloadDocVersion", rq => Data(All("Versions").FirstOrDefault(v => (int)v["VersionID"] == rq.I("VersionID") && (int)v["DocumentID"] == rq.I("DocumentID")) ?? throw new Bad("No such version.")));
             On("GET", "preview/GetPreviewInformation", rq =>
             {
