@@ -358,7 +358,8 @@ namespace FXServer
             On("POST", "contact/AddContact", rq =>
             {
                 if ((int?)rq.Body["UserID"] is null or 0) rq.Body["UserID"] = rq.Me;
-                return Add("Contacts", "ContactID", (JObject)rq.Body) > 0;
+                Add("Contacts", "ContactID", (JObject)rq.Body);
+                return rq.Body;
             });
             On("PUT", "contact/EditContact", rq => Replace("Contacts", "ContactID", rq.Body));
             On("DELETE", "contact/", rq => Remove("Contacts", "ContactID", rq.I("ContactID")));
@@ -724,7 +725,7 @@ namespace FXServer
         }
 
         static JObject TemplateOut(JObject t) => Without(t, "Data", "TemplateLabels");
-        static JArray TemplateLabels(JObject t) => DocLabels(new JObject { ["TemplateID"] = t["TemplateID"], ["Labels"] = t["TemplateLabels"] }, "TemplateID");
+        static JArray TemplateLabels(JObject t) => DocLabels(new JObject { ["TemplateID"] = t["TemplateID"], ["LockerID"] = t["LockerID"], ["FolderID"] = 0, ["Labels"] = t["TemplateLabels"] }, "TemplateID");
 
         JObject TemplateIn(JToken sent, JObject t)
         {
