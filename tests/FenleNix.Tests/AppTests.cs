@@ -32,9 +32,10 @@ namespace FenleNix.Tests
         [Fact]
         public void A2_ServerSettings_UsedNowAndAfterRestart()
         {
-            string first = Device.Run(data, $"tap settingsgray.png\ntype txtFXServerURL {Url}\ntap Save\n");
+            string first = Device.Run(data, SignInScript());
             Assert.Contains("label: FX Server URL", first.After("tap settingsgray.png"));
             Assert.Contains("== Login ==", first.After("tap Save"));
+            Assert.Contains("== File Cabinets > Folders ==", first.After("tap Login"));
             Assert.Equal(Url, (string)Settings()["FXServiceURL"]);
 
             string again = Device.Run(data, "tap settingsgray.png\nback\ntype txtUserName bjones\ntype txtPasword filer456\ntap Login\n");
@@ -123,9 +124,12 @@ namespace FenleNix.Tests
         [Fact]
         public void A9_SignOut()
         {
-            string run = Device.Run(data, SignInScript() + "toolbar Filter\nCancel\ntoolbar Filter\nLogout\n");
+            string run = Device.Run(data, SignInScript() + "toolbar Filter\nCancel\nrow lstFolders 0\ntoolbar Menu\nLogout\ntap Login\ntoolbar Filter\nLogout\n");
             Assert.Contains("ALERT FX: Logout [Logout] [Cancel]", run.After("toolbar Filter"));
             Assert.Contains("== File Cabinets > Folders ==", run.After("Cancel"));
+            Assert.Contains("ALERT FX: Logout [Logout] [Cancel]", run.After("toolbar Menu"));
+            Assert.StartsWith("> Logout\n== Login ==", run.Substring(run.IndexOf("> Logout")).Replace("\r", ""));
+            Assert.Contains("== File Cabinets > Folders ==", run.After("tap Login"));
             Assert.StartsWith("> Logout\n== Login ==", run.After("Logout").Replace("\r", ""));
         }
 
