@@ -21,6 +21,7 @@ namespace FXServer
         public string Text;
         public JToken Body;
         public IFormCollection Form;
+        public string[] Parts;
 
         public string S(string name)
         {
@@ -68,7 +69,7 @@ namespace FXServer
             int at = path.IndexOf("/api/", StringComparison.OrdinalIgnoreCase);
             string[] parts = at < 0 ? new string[0] : path.Substring(at + 5).Trim('/').Split('/');
             string route = parts.Length == 0 ? "" : (parts[0] + "/" + (parts.Length > 1 && parts[0] != "1.0" ? parts[1] : "")).ToLowerInvariant();
-            var rq = new Rq { Ctx = ctx };
+            var rq = new Rq { Ctx = ctx, Parts = parts };
             if (ctx.Request.HasFormContentType) rq.Form = await ctx.Request.ReadFormAsync();
             else
             {
@@ -90,7 +91,6 @@ namespace FXServer
                         string token = auth.StartsWith(Scheme + " ") ? auth.Substring(Scheme.Length + 1) : "";
                         if (!sessions.TryGetValue(token, out rq.User)) { ctx.Response.StatusCode = 401; return; }
                     }
-                    if (route == "1.0/") rq.Body = new JArray(parts.Cast<object>().ToArray());
                     result = handler(rq);
                 }
                 catch (Bad ex) { status = 400; result = new JObject { ["Message"] = ex.Message }; }

@@ -400,8 +400,7 @@ namespace FXServer
                     ["FromUserID"] = rq.Me, ["FromUser"] = rq.User["Username"], ["DateSent"] = DateTime.Now, ["TouchedCounter"] = 0,
                 };
                 int id = Add("FlowItems", "FlowItemID", item);
-                Route(rq, item, rq.I("CurrentlyWithID"), rq.I("CurrentlyWithType") == 1, "Sent", (string)rq.Body);
-                item["TouchedCounter"] = 0;
+                Trace(rq, item, "Sent to " + SendTo(item, rq.I("CurrentlyWithID"), rq.I("CurrentlyWithType") == 1), (string)rq.Body);
                 return id;
             });
 
@@ -581,7 +580,7 @@ namespace FXServer
             On("GET", "1.0/", rq =>
             {
                 if (!rq.Ctx.Request.Headers.Authorization.ToString().StartsWith("Basic ")) throw new Bad("An API key is required.");
-                int form = int.Parse((string)rq.Body[2]), record = int.Parse((string)rq.Body[4]);
+                int form = int.Parse(rq.Parts[2]), record = int.Parse(rq.Parts[4]);
                 var r = All("FormRecords").FirstOrDefault(x => (int)x["FormID"] == form && (int)x["RecordID"] == record) ?? throw new Bad($"Form {form} has no record {record}.");
                 return r.ToString(Formatting.None);
             });
@@ -679,14 +678,21 @@ namespace FXServer
         /// <summary>Moves a flow item to a user or group and writes its trace.</summary>
         bool Route(Rq rq, JObject item, int toId, bool toGroup, string what, string note)
         {
-            string to = (string)(toGroup ? One("Groups", "GroupID", toId)["GroupName"] : One("Users", "UserID", toId)["Username"]);
-            item["CurrentlyWithID"] = toId;
-            item["CurrentlyWithGroup"] = toGroup;
-            item["CurrentlyWith"] = to;
+            string to = SendTo(item, toId, toGroup);
             item["TouchedCounter"] = (int)item["TouchedCounter"] + 1;
             item["TouchedLast"] = DateTime.Now;
             Trace(rq, item, what + " to " + to, note);
             return true;
+        }
+
+        /// <summary>Puts a flow item with a user or group; returns its name.</summary>
+        string SendTo(JObject item, int toId, bool toGroup)
+        {
+            string to = (string)(toGroup ? One("Groups", "GroupID", toId)["GroupName"] : One("Users", "UserID", toId)["Username"]);
+            item["CurrentlyWithID"] = toId;
+            item["CurrentlyWithGroup"] = toGroup;
+            item["CurrentlyWith"] = to;
+            return to;
         }
 
         void Trace(Rq rq, JObject item, string description, string note) => Add("FlowTrace", "FlowProcItemTraceID", new JObject
