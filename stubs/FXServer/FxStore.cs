@@ -231,12 +231,5 @@ namespace FXServer
             o.Remove("Groups");
             return o;
         }
-
-        void Audit(Rq rq, string action, int type, int lockerId = 0, int folderId = 0, int documentId = 0) =>
-            T("Audit").Add(new JObject
-            {
-                ["UserID"] = rq.Me, ["Action"] = action, ["AuditType"] = type, ["Username"] = rq.User["Username"], ["FullName"] = rq.User["FullName"],
-                ["LockerID"] = lockerId, ["FolderID"] = folderId, ["DocumentID"] = documentId, ["TimeStamp"] = DateTime.Now,
-            });
     }
 }

@@ -20,9 +20,11 @@ namespace FXServer
                 if (user == null) throw new Bad("The user name, password or account ID is not valid.");
                 string token = Guid.NewGuid().ToString("N");
                 sessions[token] = user;
-                rq.User = user;
-                Audit(rq, "Login", 3);
-                ((JObject)T("Audit").Last)["DeviceID"] = p[3];
+                T("Audit").Add(new JObject
+                {
+                    ["UserID"] = user["UserID"], ["Action"] = "Login", ["AuditType"] = 3, ["Username"] = user["Username"], ["FullName"] = user["FullName"],
+                    ["LockerID"] = 0, ["FolderID"] = 0, ["DocumentID"] = 0, ["TimeStamp"] = DateTime.Now, ["DeviceID"] = p[3],
+                });
                 return new JObject { ["Signature"] = token, ["SessionVariable"] = p[3], ["AccountID"] = user["AccountID"], ["UserID"] = user["UserID"], ["LicenseClass"] = user["LicenseClass"], ["PasswordHasExpired"] = false };
             });
             On("DELETE", "user/Logout", rq => sessions.Remove(rq.Ctx.Request.Headers.Authorization.ToString().Substring(Scheme.Length + 1)));
