@@ -44,7 +44,8 @@ namespace FXServer
     public partial class FxStore
     {
         const string Scheme = "fauthorzationschemex";
-        readonly JObject db;
+        readonly JObject db, seed;
+        readonly Dictionary<string, int> lastIds = new Dictionary<string, int>();
         readonly Dictionary<string, JObject> sessions = new Dictionary<string, JObject>();
         readonly Dictionary<string, Func<Rq, object>> routes = new Dictionary<string, Func<Rq, object>>();
         readonly object gate = new object();
@@ -58,6 +59,7 @@ namespace FXServer
                 o["Data"] = Convert.ToBase64String(Encoding.UTF8.GetBytes((string)o["Content"]));
                 o.Remove("Content");
             }
+            seed = (JObject)db.DeepClone();
             MapRoutes();
         }
 
@@ -117,8 +119,10 @@ namespace FXServer
         JObject One(string table, string key, int id) => Find(table, key, id) ?? throw new Bad($"{table}: no item with {key} {id}.");
         int Add(string table, string key, JObject o)
         {
-            int id = All(table).Select(x => (int?)x[key] ?? 0).DefaultIfEmpty(0).Max() + 1;
-            o[key] = id;
+            // An ID is never handed out twice: past every row the table holds, had in the seed or was given.
+            int id = All(table).Concat(seed[table]?.Children<JObject>() ?? Enumerable.Empty<JObject>())
+                .Select(x => (int?)x[key] ?? 0).Append(lastIds.GetValueOrDefault(table)).Max() + 1;
+            o[key] = lastIds[table] = id;
             T(table).Add(o);
             return id;
         }

@@ -48,9 +48,15 @@ namespace FenleNix.Tests
             await lockers.EditLocker(srv, new CreateOrEditLockerModel { LockerMdl = new LockerModel { LockerID = id, LockerName = "Vendors" } });
             Assert.Equal("Vendors", (await lockers.GetLocker(srv, id)).LockerName);
             Assert.Equal("Supplier", Assert.Single(await lockers.GetDefaultLockerMetaData(srv, id)).Name);
+            await new stdFolders().CreateFolder(srv, new FolderModel { LockerID = id, SecurityNumber = 1 }, new List<FolderLabelModel> { new FolderLabelModel { Name = "Supplier", DataType = 0, TextValue = "Oak Mill" } });
             await lockers.DeleteLocker(srv, id);
             Assert.DoesNotContain(await lockers.GetAllLockers(srv), l => l.LockerID == id);
             Assert.Equal($"Lockers: no item with LockerID {id}.", (await Assert.ThrowsAsync<Exception>(() => lockers.GetLocker(srv, id))).Message);
+
+            // A cabinet added after one was deleted gets a new ID, not the deleted one's folders.
+            int next = await lockers.AddLocker(srv, new CreateOrEditLockerModel { LockerMdl = new LockerModel { LockerName = "Carriers" }, LockerLabels = new List<FolderLabelModel>() });
+            Assert.NotEqual(id, next);
+            Assert.Empty(await new stdFolders().GetFolders(srv, next, "", ""));
         }
 
         [Fact]
