@@ -14,8 +14,7 @@ namespace FenleNix.Platform
         /// <param name="response"></param>
         public static void EnsureSuccessStatusCodeOverride(this HttpResponseMessage response)
         {
-            // A 401 ends the local session but does not throw, so the caller goes on as if the
-            // call had succeeded.
+            // A 401 ends the local session, then throws below like any other failed status.
             if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
             {
                 stdUsers.UserSessionTermination();
@@ -32,9 +31,9 @@ namespace FenleNix.Platform
             if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
             {
                 string msg = response.Content.ReadAsStringAsync().Result;
-                // Throws a JSON parse error if a 400 body is not JSON, so that error replaces the
-                // server's message.
-                var ErrorMsgObj = JsonConvert.DeserializeObject<ErrorMsgFromFXSrv>(msg);
+                // A 400 body that is not JSON is raised as it is.
+                ErrorMsgFromFXSrv ErrorMsgObj = null;
+                try { ErrorMsgObj = JsonConvert.DeserializeObject<ErrorMsgFromFXSrv>(msg); } catch (JsonException) { }
                 
                 if (ErrorMsgObj == null)
                 {
@@ -50,7 +49,7 @@ namespace FenleNix.Platform
                 throw new Exception(msg);
             }//end if
 
-        
+            response.EnsureSuccessStatusCode();
         }//end method
     }//end class
 }

@@ -9,8 +9,7 @@ using Newtonsoft.Json;
 namespace FenleNix.Platform
 {
     /// <summary>
-    /// Each method resets the shared client's default headers, so calls made over one client must
-    /// not overlap.
+    /// Each method resets the shared client's default headers before it sends.
     /// </summary>
     public class stdComments : stdTempleClass
     {

@@ -20,7 +20,7 @@ namespace FenleNix.Platform
     {
         public async Task<GroupModel> GetGroup(FXServerConnMdl SrvInfo, int groupID)
         {
-            // Default headers are shared by every caller of standardHC; clearing first drops
+            // Default headers are shared by every caller of standardHC on this thread; clearing first drops
             // whatever a previous call left before this user's token is set.
             stdReusable.standardHC.DefaultRequestHeaders.Clear();
             stdReusable.standardHC.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("fauthorzationschemex" , SrvInfo.AuthorizationItm);

@@ -24,10 +24,9 @@ namespace FenleNix.Platform
 		/// </summary>
 		public async Task<MemoryStream> GetDocumentFileWithProgress(FXServerConnMdl SrvInfo, int LockerID, int documentID, Action<long, long> progress, CancellationToken ct)
 		{
-			// Headers are set on the shared client, not on the request, so they carry over between
+			// Headers are set on the thread's client, not on the request, so they carry over between
 			// calls. Clearing first stops the previous call's LockerID, DocumentID or other
-			// headers from being sent again or added twice. For the same reason, calls that share
-			// this client must not run at the same time.
+			// headers from being sent again or added twice.
 			HCWith1DayTimeout.DefaultRequestHeaders.Clear();
 
 			string downloadFileUrl = string.Format("{0}/api/download", SrvInfo.ServerURLLocation);

@@ -10,14 +10,18 @@ using System.Threading.Tasks;
 namespace FenleNix.Platform
 {
     /// <summary>
-    /// Shared static state and helpers used by every std class; both HttpClient fields stay null
-    /// until InitTheHC is called.
+    /// Shared static state and helpers used by every std class; each thread gets its own pair of
+    /// HttpClients, made by InitTheHC on first use.
     /// </summary>
     public class stdReusable
     {
+        // A call sets its default headers and starts its send on one thread with no await between,
+        // so a client per thread keeps calls on other threads from changing those headers.
+        [ThreadStatic] private static HttpClient threadHC;
+        [ThreadStatic] private static HttpClient threadHC1Day;
 
-        public static HttpClient standardHC = null;
-        public static HttpClient HCWith1DayTimeout = null;
+        public static ref HttpClient standardHC { get { InitTheHC(); return ref threadHC; } }
+        public static ref HttpClient HCWith1DayTimeout { get { InitTheHC(); return ref threadHC1Day; } }
          
         /// <summary>
         /// Custom authorization scheme name sent with each request token.
@@ -140,9 +144,7 @@ namespace FenleNix.Platform
 
             private void TriggerProgressChanged(long? totalDownloadSize, long totalBytesRead)
             {
-                // When no ProgressChanged handler is attached, the dlP callback is skipped as
-                // well.
-                if (ProgressChanged == null)
+                if (ProgressChanged == null && dlP == null)
                     return;
 
                 double? progressPercentage = null;
@@ -151,7 +153,7 @@ namespace FenleNix.Platform
                     dlP?.Invoke( totalBytesRead,  totalDownloadSize.Value );
 
                 // progressPercentage is never computed and is always null.
-                ProgressChanged(totalDownloadSize, totalBytesRead, progressPercentage);
+                ProgressChanged?.Invoke(totalDownloadSize, totalBytesRead, progressPercentage);
             }
            
             public void Dispose()
@@ -244,8 +246,7 @@ namespace FenleNix.Platform
                     // The result is ignored; size is 0 when the wrapped content has no
                     // Content-Length.
                     TryComputeLength(out size);
-                    // An int counter, so bodies over about 2 GB would overflow it.
-                    var uploaded = 0;
+                    long uploaded = 0;
 
                     using (var sinput = await content.ReadAsStreamAsync())
                     {
@@ -275,9 +276,8 @@ namespace FenleNix.Platform
             /// <returns>True if the length of the content could be determined, false if not.</returns>
             protected override bool TryComputeLength(out long length)
             {
-                // Always returns true, reporting 0 when the length is unknown.
                 length = content.Headers.ContentLength.GetValueOrDefault();
-                return true;
+                return content.Headers.ContentLength.HasValue;
             }
 
             /// <summary>
@@ -334,18 +334,18 @@ namespace FenleNix.Platform
         }//end method
 
         /// <summary>
-        /// Creates each client only if it is null, so repeat calls keep the same instances; the 1
-        /// day client is meant for long transfers.
+        /// Creates this thread's clients only if they are null, so repeat calls keep the same
+        /// instances; the 1 day client is meant for long transfers.
         /// </summary>
         public static void InitTheHC()
         {
-            if (standardHC == null)
+            if (threadHC == null)
             {
-                standardHC = new HttpClient() { Timeout = TimeSpan.FromMinutes(2) };
+                threadHC = new HttpClient() { Timeout = TimeSpan.FromMinutes(2) };
             }//end if
-            if (HCWith1DayTimeout == null)
+            if (threadHC1Day == null)
             {
-                HCWith1DayTimeout = new HttpClient() { Timeout = TimeSpan.FromDays(1) };
+                threadHC1Day = new HttpClient() { Timeout = TimeSpan.FromDays(1) };
             }//end if
         }//end method
 

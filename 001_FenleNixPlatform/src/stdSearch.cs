@@ -66,8 +66,6 @@ namespace FenleNix.Platform
         {
             //setup the request headers
                 stdReusable.standardHC.DefaultRequestHeaders.Clear();
-                // Clearing and refilling default headers on one shared client means two
-                // overlapping calls can overwrite each other's headers.
                 stdReusable.standardHC.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("fauthorzationschemex", SrvInfo.AuthorizationItm);
 
             //setup the web location

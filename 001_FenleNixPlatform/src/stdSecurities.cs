@@ -10,9 +10,8 @@ using System.Threading.Tasks;
 namespace FenleNix.Platform
 {
     /// <summary>
-    /// Each call clears and re-fills the headers of the shared stdReusable.standardHC, so two calls
-    /// running at once can swap each other's authorization; InitTheHC must have run first or
-    /// standardHC is null.
+    /// Each call clears and re-fills the headers of stdReusable.standardHC, the calling thread's
+    /// client.
     /// </summary>
     public class stdSecurities : stdTempleClass
     {

@@ -9,9 +9,8 @@ using System.Threading.Tasks;
 namespace FenleNix.Platform
 {
     /// <summary>
-    /// Each call resets and rewrites the default headers of the shared client
-    /// stdReusable.standardHC, so concurrent calls on that client can overwrite each other's
-    /// authorization.
+    /// Each call resets and rewrites the default headers of stdReusable.standardHC, the calling
+    /// thread's client.
     /// </summary>
     public class stdSubFolder : stdTempleClass
     {

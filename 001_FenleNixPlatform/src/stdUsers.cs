@@ -43,7 +43,7 @@ namespace FenleNix.Platform {
         }
 
         /// <summary>
-        /// Ends the local session: the token is taken off both shared clients.
+        /// Ends the local session: the token is taken off both of this thread's clients.
         /// </summary>
         public static void UserSessionTermination() {
             stdReusable.standardHC?.DefaultRequestHeaders.Clear();

@@ -12,8 +12,7 @@ namespace FenleNix.Platform
 {
 	/// <summary>
 	/// Wraps the storage endpoints. Every call resets the shared client's default headers before it
-	/// sends, so calls on one instance must not overlap or one call's auth and filters can leak
-	/// into another.
+	/// sends, so no earlier call's auth or filters leak into it.
 	/// </summary>
 	public class stdStorage : stdTempleClass
     {

@@ -14,7 +14,7 @@ namespace FenleNix.Platform
 {
     /// <summary>
     /// Wraps the template endpoints. Like the storage calls, each method clears and refills the
-    /// shared client's default headers, so calls must run one at a time per instance.
+    /// shared client's default headers.
     /// </summary>
     public class stdTemplates : stdTempleClass
     {

@@ -33,6 +33,13 @@ namespace FenleNix.Tests
         static MemoryStream Text(string s) => new MemoryStream(Encoding.UTF8.GetBytes(s));
         static readonly Action<long, long> NoProgress = (done, total) => { };
 
+        /// <summary>A label filter whose serializing waits until the other search's does too.</summary>
+        class MeetingLabel : SearchLabelModel
+        {
+            [Newtonsoft.Json.JsonIgnore] public Barrier Meet;
+            public bool Met => Meet.SignalAndWait(5000);
+        }
+
         [Fact]
         public async Task L2_FileCabinets()
         {
@@ -68,6 +75,14 @@ namespace FenleNix.Tests
             Assert.Equal(new[] { 1, 2 }, byLabel.Select(f => f.FolderID));
             var byDocLabel = await folders.GetFolders(srv, 1, "", "", DocumentIndexs: new List<SearchLabelModel> { new SearchLabelModel { LabelName = "Season", LabelValue = "Spring", ExactValueMatch = true } });
             Assert.Equal(3, Assert.Single(byDocLabel).FolderID);
+
+            // Two users' searches, both held inside the library's header setup at once, each still
+            // go out with their own token and filter.
+            var meet = new Barrier(2);
+            Func<FXServerConnMdl, string, Task<List<FolderModel>>> search = (who, text) => Task.Run(() => folders.GetFolders(who, 1, "", "",
+                FolderIndexs: new List<SearchLabelModel> { new MeetingLabel { Meet = meet, LabelName = "Client Name", LabelValue = text } }));
+            var both = await Task.WhenAll(search(srv, "acme"), search(await SignIn("bjones", "filer456"), "bakery"));
+            Assert.Equal(new[] { "1,2", "3" }, both.Select(f => string.Join(",", f.Select(x => x.FolderID))));
             Assert.Equal("Acme Labs", (await folders.GetFolder(srv, 1, 2)).UserDefinedColumnValue1);
             Assert.Equal(new[] { 1, 2, 3, 4 }, await folders.GetAllFolderIDs(srv, 1));
             Assert.Equal(3, await folders.GetFolderByTextValue(srv, 1, "Client Name", "brightside bakery"));
@@ -453,7 +468,7 @@ namespace FenleNix.Tests
         public async Task ExpiredToken_Answers401()
         {
             var stale = new FXServerConnMdl(Url, "no-such-session");
-            Assert.Null(await new stdCategories().GetCategories(stale, 1));
+            await Assert.ThrowsAsync<System.Net.Http.HttpRequestException>(() => new stdCategories().GetCategories(stale, 1));
             await Assert.ThrowsAsync<System.Net.Http.HttpRequestException>(() => new stdRecords().GetDocumentMemStream(stale, 1, 1));
         }
     }

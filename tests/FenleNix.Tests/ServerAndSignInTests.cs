@@ -31,8 +31,8 @@ namespace FenleNix.Tests
             Assert.Equal(3, (await new stdLockers().GetLockers(srv)).Count);
             await new stdUsers().Logout(srv);
 
-            // The same token now gets 401: the local session ends and the call reads nothing.
-            Assert.Null(await new stdLockers().GetLockers(srv));
+            // The same token now gets 401: the local session ends and the call fails.
+            await Assert.ThrowsAsync<HttpRequestException>(() => new stdLockers().GetLockers(srv));
             Assert.Null(stdReusable.standardHC.DefaultRequestHeaders.Authorization);
         }
 
@@ -43,6 +43,8 @@ namespace FenleNix.Tests
             Assert.Equal("disk full", Assert.Throws<Exception>(() => plain.EnsureSuccessStatusCodeOverride()).Message);
             var blank = new HttpResponseMessage(HttpStatusCode.BadRequest) { Content = new StringContent("{\"Message\":\"  \"}") };
             Assert.Equal("{\"Message\":\"  \"}", Assert.Throws<Exception>(() => blank.EnsureSuccessStatusCodeOverride()).Message);
+            var missing = new HttpResponseMessage(HttpStatusCode.NotFound) { Content = new StringContent("") };
+            Assert.Contains("404", Assert.Throws<HttpRequestException>(() => missing.EnsureSuccessStatusCodeOverride()).Message);
         }
 
         [Fact]

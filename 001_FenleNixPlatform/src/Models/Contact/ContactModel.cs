@@ -30,7 +30,6 @@ namespace FenleNix.Platform.Models.Contact
         {
             // The HttpClient is shared, so its default headers are wiped before each call;
             // otherwise a DistrictID or ContactID header from another call would leak in.
-            // Concurrent calls on the same client can still overwrite each other's headers.
             stdReusable.standardHC.DefaultRequestHeaders.Clear();
             stdReusable.standardHC.DefaultRequestHeaders.Authorization =
                     new System.Net.Http.Headers.AuthenticationHeaderValue("fauthorzationschemex", SrvInfo.AuthorizationItm);

@@ -56,18 +56,14 @@ namespace FenleNix.Platform.Models.FlowProc
                         if (CreatedByFullName.Trim().Contains(" "))
                         {
                             FirstChar = this.CreatedByFullName.Trim().Substring(0, 1).ToUpper();
-                            // The space index comes from the untrimmed name while the substring
-                            // uses the trimmed one, so leading spaces shift it; any bad index
-                            // falls to the catch.
-                            SecondChar = this.CreatedByFullName.Trim().Substring(this.CreatedByFullName.IndexOf(" ") + 1, 1).ToUpper();
+                            SecondChar = this.CreatedByFullName.Trim().Substring(this.CreatedByFullName.Trim().IndexOf(" ") + 1, 1).ToUpper();
                             return String.Format("{0}{1}", FirstChar, SecondChar);
                         }
                         else
                         {
                             FirstChar = this.CreatedByFullName.Trim().Substring(0, 1).ToUpper();
-                            // Takes the last character of the single word, again measured on the
-                            // untrimmed length.
-                            SecondChar = this.CreatedByFullName.Trim().Substring(this.CreatedByFullName.Length - 1, 1).ToUpper();
+                            // Takes the last character of the single word.
+                            SecondChar = this.CreatedByFullName.Trim().Substring(this.CreatedByFullName.Trim().Length - 1, 1).ToUpper();
                             return String.Format("{0}{1}", FirstChar, SecondChar);
                         }
                     }
