@@ -26,7 +26,7 @@ namespace Filer.ExpressApp.StaticItems
         /// Extensions are lowercase and have no leading dot, and List.Contains compares
         /// case-sensitively, so normalise a name before looking it up.
         /// </summary>
-        public static List<string> AvaliableExtList = new List<string>(new[] { "3pg", "ia", "aiff", "app", "asp", "avi", "bmp", "c", "cpp", "css", "csv", "dat", "dmg", "doc", "docx", "dot", "dotx", "dwg", "dxf", "eps", "exe", "flv", "gif", "h", "htm", "html", "ics", "iso", "java", "jpg", "key", "m4v", "mid", "mov", "mp3", "mp4", "mpg", "msg", "numbers", "odp", "ods", "odt", "ots", "ott", "pages", "pdf", "php", "png", "pps", "ppt", "psd", "py", "qt", "rar", "rb", "rtf", "sac", "sql", "tga", "tgz", "tif", "tiff", "txt", "wav", "xls", "xlsx", "xml", "yml", "zip" });
+        public static List<string> AvaliableExtList = new List<string>(new[] { "3gp", "ai", "aiff", "app", "asp", "avi", "bmp", "c", "cpp", "css", "csv", "dat", "dmg", "doc", "docx", "dot", "dotx", "dwg", "dxf", "eps", "exe", "flv", "gif", "h", "htm", "html", "ics", "iso", "java", "jpg", "key", "m4v", "mid", "mov", "mp3", "mp4", "mpg", "msg", "numbers", "odp", "ods", "odt", "ots", "ott", "pages", "pdf", "php", "png", "pps", "ppt", "psd", "py", "qt", "rar", "rb", "rtf", "sac", "sql", "tga", "tgz", "tif", "tiff", "txt", "wav", "xls", "xlsx", "xml", "yml", "zip" });
 
         /// <summary>
         /// AuthenticationMdl must be set, normally after login, before calling this; while it is

@@ -14,6 +14,7 @@ namespace Filer.ExpressApp.Views{
     public partial class FoldersContentPage : ContentPage
     {
         bool HasInitializationCompleted { get; set; }
+        int LatestFetch;
         public ObservableCollection<FolderViewModel> FolderCollection { get; set; }
 
         public FoldersContentPage(){
@@ -125,17 +126,19 @@ namespace Filer.ExpressApp.Views{
 
         /// <summary>
         /// async void: callers cannot await it, so a picker change and a Search tap can run
-        /// overlapping fetches that both add into the same cleared collection.
+        /// overlapping fetches; only the latest one fills the collection.
         /// </summary>
         private async void FindFolders(){
             try{
                 try{
                     StartLongRunningOperation();
+                    var ThisFetch = ++LatestFetch;
                     FolderCollection.Clear();
                     var SelectedLockerMdl = cmbLockers.SelectedItem as LockerModel;
                     // Throws if no cabinet is selected, since SelectedItem is then null; the catch
                     // shows the message and the spinner is stopped.
                     var FoldersFetched = await (new stdFolders()).GetFolders(StaticItems.AppWideItems.GetAuthMdl(), SelectedLockerMdl.LockerID, "", txtFolderSearch.Text.Trim());
+                    if(ThisFetch != LatestFetch) return;
                     
                     foreach(var LockerItem in FoldersFetched){
                         // Round-trips each fetched item through JSON to copy its matching fields
@@ -174,7 +177,9 @@ namespace Filer.ExpressApp.Views{
                         this.cmbLockers.SelectedItem = AssignedLockers[0];
                     }
                 }
-            }catch(Exception){}
+            }catch(Exception ex){
+                await DisplayAlert("FX", ex.Message, "Ok");
+            }
         }
     }
 }

@@ -119,10 +119,12 @@ namespace Filer.ExpressApp.Views
 				}
 
 				// Cleared before the request, so a failed search leaves the list empty rather than
-				// stale.
+				// stale; only the latest of overlapping searches fills it.
+				var ThisFetch = ++LatestFetch;
 				DocumentCollection.Clear();
 
 				var recordCollection = await new stdRecords().GetDocuments(AppWideItems.GetAuthMdl(), FolderMdl.LockerID, FolderMdl.FolderID, txtDocumentSearch.Text.Trim(), stdRecords.SortRecordOn.CratedOn_Ascending, stdRecords.ShowDeletedDocuments.NotDeleted, 0, 0);
+				if (ThisFetch != LatestFetch) return;
 
 				foreach (var recordMd in recordCollection)
 				{
@@ -181,6 +183,7 @@ namespace Filer.ExpressApp.Views
 		}
 
 		private bool HasContentPagedInitialized { get; set; }
+		private int LatestFetch;
 
 		public FenleNix.Platform.Models.FolderModel FolderMdl { get; set; }
 

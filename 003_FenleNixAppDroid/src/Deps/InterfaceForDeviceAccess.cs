@@ -80,20 +80,26 @@ namespace FenleNixApp.Droid.Deps
                         MimeType = "text/plain";
                         break;
                     case ".doc":
-                    case ".docx":
                         MimeType = "application/msword";
+                        break;
+                    case ".docx":
+                        MimeType = "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
                         break;
                     case ".pdf":
                         MimeType = "application/pdf";
                         break;
                     case ".xls":
-                    case ".xlsx":
                         MimeType = "application/vnd.ms-excel";
+                        break;
+                    case ".xlsx":
+                        MimeType = "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
                         break;
                     case ".jpg":
                     case ".jpeg":
-                    case ".png":
                         MimeType = "image/jpeg";
+                        break;
+                    case ".png":
+                        MimeType = "image/png";
                         break;
                     default:
                         MimeType = "*/*";

@@ -4,7 +4,7 @@ using Xamarin.Forms.Xaml;
 
 namespace Filer.ExpressApp.Common.MarkupExtensions
 {
-    [ContentProperty("SourceImage")]
+    [ContentProperty("PngImagePath")]
     public class PlatformImageExtension : IMarkupExtension<string>
     {
         public string PngImagePath { get; set; }
