@@ -156,13 +156,13 @@ namespace FenleNix.Platform {
         /// 
         /// 
         /// </summary>
-        public async Task<Boolean> ClaimFlowProcItem(FXServerConnMdl SrvInfo, FlowProcItemModel WFitmMdl) {
+        public async Task<Boolean> ClaimFlowProcItem(FXServerConnMdl SrvInfo, FlowProcItemModel FlowProcItemMdl) {
             stdReusable.standardHC.DefaultRequestHeaders.Clear();
             stdReusable.standardHC.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("fauthorzationschemex", SrvInfo.AuthorizationItm);
             Uri FXServerURL = new Uri(String.Format("{0}/api/FlowProc/ClaimFlowProcItem", SrvInfo.ServerURLLocation));
             // The whole model is serialized as the body, so property names on FlowProcItemModel
             // are part of the wire contract with the server.
-            var content = new StringContent(JsonConvert.SerializeObject(WFitmMdl));
+            var content = new StringContent(JsonConvert.SerializeObject(FlowProcItemMdl));
             content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
             var request = new HttpRequestMessage(HttpMethod.Put, FXServerURL) { Content = content }; // client != standardGatewayClient !!!
             using (var response = await stdReusable.standardHC.SendAsync(request)) {

@@ -45,11 +45,11 @@ namespace FenleNix.Platform
             public int NewDocumentID { get; set; }
             public string Extension { get; set; }
 
-            public FileDesc(string n, string p, long s)
+            public FileDesc(string name, string path, long size)
             {
-                Name = n;
-                Path = p;
-                Size = s;
+                Name = name;
+                Path = path;
+                Size = size;
             }
         }//end nested class
 
@@ -70,7 +70,7 @@ namespace FenleNix.Platform
 
             public HttpClient _httpClient;
 
-            private Action<long, long> dlP;
+            private Action<long, long> _progress;
 
             public event ProgressChangedHandler ProgressChanged;
 
@@ -82,7 +82,7 @@ namespace FenleNix.Platform
             {
                 _httpClient = MyClientHandler;
                 _downloadUrl = downloadUrl;
-                dlP = progress;
+                _progress = progress;
             }
 
             public async Task<MemoryStream> StartDownload(CancellationToken ct)
@@ -108,7 +108,6 @@ namespace FenleNix.Platform
             private async Task<MemoryStream> ProcessContentStream(long? totalDownloadSize, Stream contentStream, CancellationToken ct)
             {
                 long totalBytesRead = 0;
-                long readCount = 0;
                 var buffer = new byte[8192];
                 var isMoreToRead = true;
                 
@@ -131,12 +130,9 @@ namespace FenleNix.Platform
                         await fileStream.WriteAsync(buffer, 0, bytesRead);
 
                         totalBytesRead += bytesRead;
-                        readCount += 1;
 
-                        // Any number modulo 1 is 0, so progress fires after every buffer read,
-                        // about once per 8192 bytes.
-                        if (readCount % 1 == 0)
-                            TriggerProgressChanged(totalDownloadSize, totalBytesRead);
+                        // Progress fires after every buffer read, about once per 8192 bytes.
+                        TriggerProgressChanged(totalDownloadSize, totalBytesRead);
                     }
                     while (isMoreToRead);
                  return fileStream;
@@ -144,13 +140,13 @@ namespace FenleNix.Platform
 
             private void TriggerProgressChanged(long? totalDownloadSize, long totalBytesRead)
             {
-                if (ProgressChanged == null && dlP == null)
+                if (ProgressChanged == null && _progress == null)
                     return;
 
                 double? progressPercentage = null;
 
                 if (totalDownloadSize.HasValue)
-                    dlP?.Invoke( totalBytesRead,  totalDownloadSize.Value );
+                    _progress?.Invoke( totalBytesRead,  totalDownloadSize.Value );
 
                 // progressPercentage is never computed and is always null.
                 ProgressChanged?.Invoke(totalDownloadSize, totalBytesRead, progressPercentage);
@@ -314,8 +310,7 @@ namespace FenleNix.Platform
                 using (var jtr = new JsonTextReader(sr))
                 {
                     var jr = new JsonSerializer();
-                    var searchResult = jr.Deserialize<T>(jtr);
-                    return searchResult;
+                    return jr.Deserialize<T>(jtr);
                 }//end using
             }//end using
         }//end method

@@ -23,7 +23,7 @@ namespace FenleNix.Platform
         /// Sends the folder search model as JSON in a PUT body and returns the combined results
         /// read from the reply.
         /// </summary>
-        public async Task<GlobalResultsCombinedModel> GetGlobalFolderSearch(FXServerConnMdl SrvInfo, GFSInputModel GSFMdl)
+        public async Task<GlobalResultsCombinedModel> GetGlobalFolderSearch(FXServerConnMdl SrvInfo, GFSInputModel GFSMdl)
         {
             //setup the request headers
                 stdReusable.standardHC.DefaultRequestHeaders.Clear();
@@ -35,7 +35,7 @@ namespace FenleNix.Platform
                 Uri FXServerURL = new System.Uri($"{SrvInfo.ServerURLLocation}/api/search/GetGlobalFolderSearch");
 
             //setup the input
-                HttpContent content = new StringContent(JsonConvert.SerializeObject(GSFMdl));
+                HttpContent content = new StringContent(JsonConvert.SerializeObject(GFSMdl));
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
             //setup the request

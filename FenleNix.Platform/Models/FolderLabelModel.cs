@@ -188,12 +188,12 @@ namespace FenleNix.Platform.Models
                         else
                         {
 
-                            System.DateTime y = System.DateTime.MinValue;
+                            System.DateTime parsedDate = System.DateTime.MinValue;
                             // TryParse follows the current culture, so "03/04/2020" gives March 4
                             // on one locale and April 3 on another.
-                            if (System.DateTime.TryParse(value, out y))
+                            if (System.DateTime.TryParse(value, out parsedDate))
                             {
-                                DateValue = y;
+                                DateValue = parsedDate;
                                 WasLastDateLabelValueValid = true;
                             }
                             else

@@ -23,32 +23,32 @@ namespace FenleNix.Platform.Models.Common
             if (absolute_i >= 0x1000000000000000) // Exabyte
             {
                 suffix = "EB";
-                d = (double)(i >> 50);
+                d = i >> 50;
             }
             else if (absolute_i >= 0x4000000000000) // Petabyte
             {
                 suffix = "PB";
-                d = (double)(i >> 40);
+                d = i >> 40;
             }
             else if (absolute_i >= 0x10000000000) // Terabyte
             {
                 suffix = "TB";
-                d = (double)(i >> 30);
+                d = i >> 30;
             }
             else if (absolute_i >= 0x40000000) // Gigabyte
             {
                 suffix = "GB";
-                d = (double)(i >> 20);
+                d = i >> 20;
             }
             else if (absolute_i >= 0x100000) // Megabyte
             {
                 suffix = "MB";
-                d = (double)(i >> 10);
+                d = i >> 10;
             }
             else if (absolute_i >= 0x400) // Kilobyte
             {
                 suffix = "KB";
-                d = (double)i;
+                d = i;
             }
             else
             {

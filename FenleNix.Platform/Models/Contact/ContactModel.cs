@@ -51,9 +51,9 @@ namespace FenleNix.Platform.Models.Contact
 
                 var stream = await response.Content.ReadAsStreamAsync();
                 // Only ContactID is taken from the reply; every other field keeps the local value.
-                var CM = stdReusable.DeserializeJsonFromStream<ContactModel>(stream);
+                var AddedContact = stdReusable.DeserializeJsonFromStream<ContactModel>(stream);
 
-                ContactID = CM.ContactID;
+                ContactID = AddedContact.ContactID;
 
                 return true;
             }
