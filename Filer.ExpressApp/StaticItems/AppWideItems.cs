@@ -40,7 +40,6 @@ namespace Filer.ExpressApp.StaticItems
             // Deep copy by a JSON round trip: only members Json.NET serializes are copied, and a
             // null model comes back null.
             TheModel = JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(TheModel));
-            return;
         }
     }
 }

@@ -55,13 +55,13 @@ namespace Filer.ExpressApp.ViewModels
             // DocExtension is read without a null check here and in GetIcon, so it must not be
             // null when a view binds to these.
             get {
-                return base.DocExtension.ToLower().ToString();
+                return base.DocExtension.ToLower();
             }
         }
 
         public string DocExtensionToUpper {
             get {
-                return base.DocExtension.ToUpper().ToString();
+                return base.DocExtension.ToUpper();
             }
         }
 
@@ -192,11 +192,11 @@ namespace Filer.ExpressApp.ViewModels
                 {
                     if (IsSelected)
                     {
-                        returnValue = $"unknownblack.png";
+                        returnValue = "unknownblack.png";
                     }
                     else
                     {
-                        returnValue = $"unknowngray.png";
+                        returnValue = "unknowngray.png";
                     }
                 }
 
@@ -207,7 +207,6 @@ namespace Filer.ExpressApp.ViewModels
         {
             RowBackColor = Color.Transparent;
             DocInfoIcon = "informationgray.png";
-            RowBackColor = Color.Transparent;
             RowForeColor = Color.Black;
             RowBorderColor = Color.FromHex(AppWideItems.MainBrushAccentColor);
         }

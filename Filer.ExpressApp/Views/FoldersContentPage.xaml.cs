@@ -140,12 +140,12 @@ namespace Filer.ExpressApp.Views{
                     var FoldersFetched = await (new stdFolders()).GetFolders(StaticItems.AppWideItems.GetAuthMdl(), SelectedLockerMdl.LockerID, "", txtFolderSearch.Text.Trim());
                     if(ThisFetch != LatestFetch) return;
                     
-                    foreach(var LockerItem in FoldersFetched){
+                    foreach(var FolderItem in FoldersFetched){
                         // Round-trips each fetched item through JSON to copy its matching fields
                         // into a FolderViewModel; fields missing on either side are left at their
                         // defaults.
-                        var LockerVMdl = JsonConvert.DeserializeObject<FolderViewModel>(JsonConvert.SerializeObject(LockerItem));
-                        FolderCollection.Add(LockerVMdl);
+                        var FolderVMdl = JsonConvert.DeserializeObject<FolderViewModel>(JsonConvert.SerializeObject(FolderItem));
+                        FolderCollection.Add(FolderVMdl);
                     }
                 }catch(Exception ex){
                     StopLongRunningOperation();

@@ -33,9 +33,8 @@ namespace Filer.ExpressApp.Views
 	            txtPasword.Text = CrossSettings.Current.GetValueOrDefault("txtPasword", "");
 	            txtAccountID.Text = CrossSettings.Current.GetValueOrDefault("txtAccountID", "demo");
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				String ErrMsg = ex.Message;
 			}
         }
 
@@ -61,23 +60,22 @@ namespace Filer.ExpressApp.Views
 	            CrossSettings.Current.AddOrUpdateValue("txtPasword", txtPasword.Text.Trim());
 	            CrossSettings.Current.AddOrUpdateValue("txtAccountID", txtAccountID.Text.Trim());
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				String ErrMsg = ex.Message;
 			}
         }
 
 		private string GetDeviceID()
 		{
-			string sRet = CrossSettings.Current.GetValueOrDefault("DeviceID", "notset");
-			if (sRet == "notset")
+			string DeviceID = CrossSettings.Current.GetValueOrDefault("DeviceID", "notset");
+			if (DeviceID == "notset")
 			{
-				sRet = "FXGo-" + Guid.NewGuid().ToString();
+				DeviceID = "FXGo-" + Guid.NewGuid().ToString();
 
-	            CrossSettings.Current.AddOrUpdateValue("DeviceID", sRet);
+	            CrossSettings.Current.AddOrUpdateValue("DeviceID", DeviceID);
 			}
 
-			return sRet;
+			return DeviceID;
 		}	
         #endregion
 

@@ -62,8 +62,8 @@ namespace Filer.ExpressApp.Views
                 lstResults.ItemsSource = null;
 
                 //defs
-                stdCategories stdC = new stdCategories();
-                stdRecords stdD = new stdRecords();
+                stdCategories stdCategories = new stdCategories();
+                stdRecords stdRecords = new stdRecords();
 
                 //loading
                 loadingItems.IsRunning = true;
@@ -72,16 +72,12 @@ namespace Filer.ExpressApp.Views
                 grdMainContent.Opacity = 0.10;
 
                 //call
-                var CatsListTask = stdC.GetCategories(StaticItems.AppWideItems.GetAuthMdl(), RecordMdl.LockerID);
-                var RecLabelsTask = stdD.GetDocumentLabels(StaticItems.AppWideItems.GetAuthMdl(), RecordMdl.LockerID, RecordMdl.FolderID, RecordMdl.DocumentID);
+                var CatsListTask = stdCategories.GetCategories(StaticItems.AppWideItems.GetAuthMdl(), RecordMdl.LockerID);
+                var RecLabelsTask = stdRecords.GetDocumentLabels(StaticItems.AppWideItems.GetAuthMdl(), RecordMdl.LockerID, RecordMdl.FolderID, RecordMdl.DocumentID);
 
                 // Both requests run concurrently; if either fails, the awaited task throws and the
                 // catch block shows the message.
-                await Task.WhenAll(new List<Task>()
-                {
-                    CatsListTask,
-                    RecLabelsTask
-                }.ToArray());
+                await Task.WhenAll(CatsListTask, RecLabelsTask);
 
                 //parse
                 List<CategoryModel> CatsList = CatsListTask.Result;
@@ -98,44 +94,44 @@ namespace Filer.ExpressApp.Views
                 }
 
                 //parse objs
-                List<UniversalViewModel> UUList = new List<UniversalViewModel>();
-                UUList.Add(new UniversalViewModel() { UniversalV = "Name", UniversalV2 = RecordMdl.Name });
+                List<UniversalViewModel> UVList = new List<UniversalViewModel>();
+                UVList.Add(new UniversalViewModel() { UniversalV = "Name", UniversalV2 = RecordMdl.Name });
                 if (string.IsNullOrWhiteSpace(CatName) == false)
                 {
-                    UUList.Add(new UniversalViewModel() { UniversalV = "Category", UniversalV2 = CatName });
+                    UVList.Add(new UniversalViewModel() { UniversalV = "Category", UniversalV2 = CatName });
                 }
-                UUList.Add(GetUVItem("Security", RecordMdl.SecurityName));
-                UUList.Add(GetUVItem("Created By", RecordMdl.CreatedByName));
-                UUList.Add(GetUVItem("Created On", RecordMdl.CreatedOn.ToString("yyyy-MM-dd")));
-                UUList.Add(GetUVItem("Edited By", RecordMdl.ModifiedByName));
-                UUList.Add(GetUVItem("Edited On", RecordMdl.ModifiedOn.ToString("yyyy-MM-dd")));
+                UVList.Add(GetUVItem("Security", RecordMdl.SecurityName));
+                UVList.Add(GetUVItem("Created By", RecordMdl.CreatedByName));
+                UVList.Add(GetUVItem("Created On", RecordMdl.CreatedOn.ToString("yyyy-MM-dd")));
+                UVList.Add(GetUVItem("Edited By", RecordMdl.ModifiedByName));
+                UVList.Add(GetUVItem("Edited On", RecordMdl.ModifiedOn.ToString("yyyy-MM-dd")));
                 // Shown as a raw byte count, e.g. 2048 rather than 2 KB.
-                UUList.Add(GetUVItem("Size", RecordMdl.SizeBytes.ToString()));
-                UUList.Add(GetUVItem("Type", RecordMdl.DocExtension));
+                UVList.Add(GetUVItem("Size", RecordMdl.SizeBytes.ToString()));
+                UVList.Add(GetUVItem("Type", RecordMdl.DocExtension));
                 // Each permission flag becomes "Yes" only when true; false gives "No".
-                UUList.Add(GetUVItem("Can View", (RecordMdl.AllowView == true) ? "Yes" : "No"));
-                UUList.Add(GetUVItem("Can Create", (RecordMdl.AllowCreate == true) ? "Yes" : "No"));
-                UUList.Add(GetUVItem("Can Edit", (RecordMdl.AllowEdit == true) ? "Yes" : "No"));
-                UUList.Add(GetUVItem("Can Delete", (RecordMdl.AllowDelete == true) ? "Yes" : "No"));
+                UVList.Add(GetUVItem("Can View", (RecordMdl.AllowView == true) ? "Yes" : "No"));
+                UVList.Add(GetUVItem("Can Create", (RecordMdl.AllowCreate == true) ? "Yes" : "No"));
+                UVList.Add(GetUVItem("Can Edit", (RecordMdl.AllowEdit == true) ? "Yes" : "No"));
+                UVList.Add(GetUVItem("Can Delete", (RecordMdl.AllowDelete == true) ? "Yes" : "No"));
 
                 //space
-                UUList.Add(GetUVItem("", ""));
+                UVList.Add(GetUVItem("", ""));
 
-                UUList.Add(GetUVItem("", "Document Labels"));
+                UVList.Add(GetUVItem("", "Document Labels"));
 
                 //space
-                UUList.Add(GetUVItem("", ""));
+                UVList.Add(GetUVItem("", ""));
 
                 //loop
-                foreach (var RLItem in RecLabelsList)
+                foreach (var RecLabel in RecLabelsList)
                 {
                     // Labels appear in the order the server returned them; an empty list leaves
                     // just the heading.
-                    UUList.Add(GetUVItem(RLItem.Name, RLItem.LabelValue));
+                    UVList.Add(GetUVItem(RecLabel.Name, RecLabel.LabelValue));
                 }
 
                 //add
-                lstResults.ItemsSource = UUList;
+                lstResults.ItemsSource = UVList;
             }
             catch (Exception ex)
             {
@@ -158,11 +154,11 @@ namespace Filer.ExpressApp.Views
         /// <summary>
         /// Builds one two-column row: caption on the left, value on the right.
         /// </summary>
-        private UniversalViewModel GetUVItem(string Val, string Val2)
+        private UniversalViewModel GetUVItem(string Caption, string Value)
         {
             UniversalViewModel model = new UniversalViewModel();
-            model.UniversalV = Val;
-            model.UniversalV2 = Val2;
+            model.UniversalV = Caption;
+            model.UniversalV2 = Value;
             return model;
         }
     }

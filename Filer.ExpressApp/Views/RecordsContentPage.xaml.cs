@@ -24,7 +24,7 @@ namespace Filer.ExpressApp.Views
 			InitializeComponent();
 			// Makes the first Appearing run the search and subscribe once; later appearances skip
 			// both.
-			HasContentPagedInitialized = true;
+			HasContentPageInitialized = true;
 
 			ToolbarItems.Add(new ToolbarItem("Menu", "menubars.png", async () =>
 			{
@@ -126,11 +126,11 @@ namespace Filer.ExpressApp.Views
 				var recordCollection = await new stdRecords().GetDocuments(AppWideItems.GetAuthMdl(), FolderMdl.LockerID, FolderMdl.FolderID, txtDocumentSearch.Text.Trim(), stdRecords.SortRecordOn.CratedOn_Ascending, stdRecords.ShowDeletedDocuments.NotDeleted, 0, 0);
 				if (ThisFetch != LatestFetch) return;
 
-				foreach (var recordMd in recordCollection)
+				foreach (var recordMdl in recordCollection)
 				{
 					// Round-trips through JSON to turn each platform record into a view model with
 					// the same serialized fields.
-					RecordViewModel recordViewMdl = JsonConvert.DeserializeObject<RecordViewModel> ( JsonConvert.SerializeObject(recordMd) );
+					RecordViewModel recordViewMdl = JsonConvert.DeserializeObject<RecordViewModel> ( JsonConvert.SerializeObject(recordMdl) );
 					DocumentCollection.Add(recordViewMdl);
 				}
 			}
@@ -153,11 +153,11 @@ namespace Filer.ExpressApp.Views
 			{
 				// Appearing fires on every return to the page, so the guard keeps the message
 				// subscription from being added twice and the list from reloading.
-				if (HasContentPagedInitialized == true)
+				if (HasContentPageInitialized == true)
 				{
 					FindTheRecords();
 
-					HasContentPagedInitialized = false;
+					HasContentPageInitialized = false;
 					// Messages from a row model re-run selection with the list's SelectedItem set,
 					// then show details the same way a tap does.
 					MessagingCenter.Subscribe<RecordViewModel>(this, "RequestingViewRecordLabels", async (messageSender) =>
@@ -182,7 +182,7 @@ namespace Filer.ExpressApp.Views
 			}
 		}
 
-		private bool HasContentPagedInitialized { get; set; }
+		private bool HasContentPageInitialized { get; set; }
 		private int LatestFetch;
 
 		public FenleNix.Platform.Models.FolderModel FolderMdl { get; set; }
@@ -249,17 +249,13 @@ namespace Filer.ExpressApp.Views
 				// "a..pdf".
 				string DocumentNameToSaveAs = string.Format("{0}.{1}", RecordMdl.Name, RecordMdl.DocExtension.Replace(".", "").Trim());
 
-				FenleNix.Platform.Models.Common.FXServerConnMdl FXSrvConnMdl = Filer.ExpressApp.StaticItems.AppWideItems.GetAuthMdl();
-				int DocumentLockerID = RecordMdl.LockerID;
-				int DocumentID = RecordMdl.DocumentID;
-				Action<long, long> UploadProgress = (sent, total) =>
+				Action<long, long> DownloadProgress = (received, total) =>
 				{
 					// Example: 512 of 2048 bytes gives 25. A total of zero gives infinity or NaN
 					// before the cast.
-					long ProgressInPercent = (int)(( (double)sent / (double)total) * 100);
-					int ProgressInIntegerPct = (int) (ProgressInPercent);
+					int ProgressInPercent = (int)((double)received / total * 100);
 
-					if ( ProgressInIntegerPct % 1 == 0 && ProgressInIntegerPct != 0)
+					if (ProgressInPercent != 0)
 					{
 						Device.BeginInvokeOnMainThread(() =>
 						{
@@ -267,7 +263,7 @@ namespace Filer.ExpressApp.Views
 					}
 				};
 
-				var RecordStream = await stdRecords.GetDocumentFileWithProgress(FXSrvConnMdl, DocumentLockerID, DocumentID, UploadProgress, System.Threading.CancellationToken.None);
+				var RecordStream = await stdRecords.GetDocumentFileWithProgress(AppWideItems.GetAuthMdl(), RecordMdl.LockerID, RecordMdl.DocumentID, DownloadProgress, System.Threading.CancellationToken.None);
 				// An empty or unreadable stream counts as a failed download and is reported
 				// through the alert below.
 				bool IsRecordLoadSuccessful = (RecordStream != null && RecordStream.CanRead && RecordStream.Length >0);
