@@ -1,4 +1,4 @@
-// Stand-in for the Android device: the members of Mono.Android and Android.Support that 003 calls.
+// Stand-in for the Android device: the members of Mono.Android and Android.Support that FenleNixApp.Droid calls.
 // Activities run on the device stand-in's UI loop; files live under its --data folder; toasts and
 // started VIEW intents are printed on its text screen.
 using System;
@@ -134,7 +134,7 @@ namespace Java.IO
     }
 }
 
-// Namespaces 003 names in usings and does not use.
+// Namespaces FenleNixApp.Droid names in usings and does not use.
 namespace Android.Graphics.Drawables { static class Namespace { } }
 namespace Android.Media { static class Namespace { } }
 namespace Android.Provider { static class Namespace { } }

@@ -8,8 +8,8 @@ using Xunit;
 namespace FenleNix.Tests
 {
     /// <summary>
-    /// The app's jobs (A1-A10): 003's activities and 002's pages on the device stand-in, against the
-    /// FX stand-in.
+    /// The app's jobs (A1-A10): FenleNixApp.Droid's activities and Filer.ExpressApp's pages on the
+    /// device stand-in, against the FX stand-in.
     /// </summary>
     public class AppTests : FxServerTest
     {
