@@ -34,11 +34,11 @@ namespace FenleNixApp.Droid
                 strFname = strFname.Replace(c, '_');
             }
 
-            string folderPath1 = Android.App.Application.Context.GetExternalFilesDir("fxfiles").Path;
+            string folderPath = Android.App.Application.Context.GetExternalFilesDir("fxfiles").Path;
 
             //remove the . in the extension
 
-            return System.IO.Path.Combine(folderPath1, string.Format("{0}.{1}", strFname, Extension.Replace(".", "")));
+            return System.IO.Path.Combine(folderPath, string.Format("{0}.{1}", strFname, Extension.Replace(".", "")));
         }
 
         //--------------------------------------------------------------
@@ -59,7 +59,7 @@ namespace FenleNixApp.Droid
                 {
                     // Each pass tries the next numbered name, e.g. "report", ".pdf" and NumCount 3
                     // give "report_3.pdf". The loop ends at the first path that does not exist.
-                    strFname = BuildPath2TemporaryFile(string.Format("{0}_{1}", NameOfFile, NumCount.ToString()), Extension);
+                    strFname = BuildPath2TemporaryFile(string.Format("{0}_{1}", NameOfFile, NumCount), Extension);
 
                     NumCount++;
 
@@ -68,7 +68,7 @@ namespace FenleNixApp.Droid
                     // ends without checking whether that file exists.
                     if (NumCount > 309)
                     {
-                        strFname = BuildPath2TemporaryFile(string.Format("{0}_{1}", NameOfFile, Guid.NewGuid().ToString()), Extension);
+                        strFname = BuildPath2TemporaryFile(string.Format("{0}_{1}", NameOfFile, Guid.NewGuid()), Extension);
                         break;
                     }
 
@@ -82,7 +82,7 @@ namespace FenleNixApp.Droid
             {
                 // Any exception falls back to a name made only of a GUID, which drops the caller's
                 // file name.
-                return BuildPath2TemporaryFile(string.Format("{0}", Guid.NewGuid().ToString()), Extension);
+                return BuildPath2TemporaryFile(Guid.NewGuid().ToString(), Extension);
             }
         }
 

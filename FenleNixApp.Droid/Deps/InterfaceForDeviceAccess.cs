@@ -26,25 +26,25 @@ namespace FenleNixApp.Droid.Deps
         /// <summary>
         /// Failures while saving or opening are shown as an alert and never reach the caller.
         /// </summary>
-        public void SaveStreamToDeviceStorage(Stream fileS, RecordModel RecordMdl, bool DoOpenAfterSaved)
+        public void SaveStreamToDeviceStorage(Stream fileStream, RecordModel RecordMdl, bool DoOpenAfterSaved)
         {
             // Create path to where we intend to save the file
             try
             {
                 // Build PATH to Folder/File
-                clsReusableItems clsRU = new clsReusableItems();
-                string Path2File = clsRU.BuildPath2TemporaryFile(RecordMdl.Name, RecordMdl.DocExtension);
+                clsReusableItems ReusableItems = new clsReusableItems();
+                string Path2File = ReusableItems.BuildPath2TemporaryFile(RecordMdl.Name, RecordMdl.DocExtension);
 
                 // Make sure that this new name and path is Not a File which is presently in use
                 if (System.IO.File.Exists(Path2File))
                 {
                     // An existing name is replaced by the variant built with 1. File.Create below
                     // overwrites that path if it also exists.
-                    Path2File = clsRU.BuildPath2TemporaryFileMakeUnique(RecordMdl.Name, RecordMdl.DocExtension, 1);
+                    Path2File = ReusableItems.BuildPath2TemporaryFileMakeUnique(RecordMdl.Name, RecordMdl.DocExtension, 1);
                 }
 
                 // Just to Make Sure that we do not have the FileStream pointing to an empty area
-                if (fileS.CanSeek) fileS.Seek(0, SeekOrigin.Begin);
+                if (fileStream.CanSeek) fileStream.Seek(0, SeekOrigin.Begin);
 
                 // Create the actual File
                 using (System.IO.FileStream fs = System.IO.File.Create(Path2File))
@@ -52,7 +52,7 @@ namespace FenleNixApp.Droid.Deps
                     // CopyTo starts from the current position. The rewind above makes a seekable
                     // stream that was already read save in full, while a non-seekable one saves
                     // only what remains.
-                    fileS.CopyTo(fs);
+                    fileStream.CopyTo(fs);
                 }
 
                 // Should we Display
@@ -74,7 +74,7 @@ namespace FenleNixApp.Droid.Deps
                 file.SetReadable(true);
 
                 string MimeType = "";
-                switch (@Path.GetExtension(FullPath2File).ToLower().Trim())
+                switch (Path.GetExtension(FullPath2File).ToLower().Trim())
                 {
                     case ".txt":
                         MimeType = "text/plain";

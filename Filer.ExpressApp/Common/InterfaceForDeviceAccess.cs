@@ -10,6 +10,6 @@ namespace Filer.ExpressApp.Common
     public interface InterfaceForDeviceAccess
     {
         // Save File to Device based on parameters.
-        void SaveStreamToDeviceStorage(Stream fileS, RecordModel RecMdl, bool DoOpenAfterSaved);
+        void SaveStreamToDeviceStorage(Stream fileStream, RecordModel RecordMdl, bool DoOpenAfterSaved);
     }
 }
