@@ -78,9 +78,9 @@ namespace FenleNix.Platform
             /// Progress receives (bytes so far, total bytes) and is called only when the server
             /// sends a Content-Length.
             /// </summary>
-            public HttpClientDownloadWithProgress(ref HttpClient MyClientHandler, string downloadUrl, Action<long, long> progress)
+            public HttpClientDownloadWithProgress(ref HttpClient httpClient, string downloadUrl, Action<long, long> progress)
             {
-                _httpClient = MyClientHandler;
+                _httpClient = httpClient;
                 _downloadUrl = downloadUrl;
                 _progress = progress;
             }
