@@ -56,8 +56,7 @@ namespace Filer.ExpressApp.Views
                 grdMainContent.Opacity = .1;
 
                 var stdFolders = new stdFolders();
-                List<FolderLabelModel> rslt = await stdFolders.GetFolderLabelData(AppWideItems.GetAuthMdl(), FolderMdl.LockerID, FolderMdl.FolderID);
-                lstResults.ItemsSource = rslt;
+                lstResults.ItemsSource = await stdFolders.GetFolderLabelData(AppWideItems.GetAuthMdl(), FolderMdl.LockerID, FolderMdl.FolderID);
             }
             catch (Exception ex)
             {

@@ -28,8 +28,8 @@ namespace Filer.ExpressApp.Views
 
 			ToolbarItems.Add(new ToolbarItem("Menu", "menubars.png", async () =>
 			{
-				bool AnswerMsg = await DisplayAlert("FX", "Logout", "Logout", "Cancel");
-				if (AnswerMsg == true)
+				bool ConfirmLogout = await DisplayAlert("FX", "Logout", "Logout", "Cancel");
+				if (ConfirmLogout == true)
 				{
 					await new stdUsers().Logout(AppWideItems.GetAuthMdl());
 					FXNavigationInterface.Begin();
